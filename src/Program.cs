@@ -23,6 +23,7 @@ namespace CopyTsaToBin
                 }
             };
             process.Start();
+            process.WaitForExit();
            
          
             foreach (var file in files)
