@@ -34,7 +34,7 @@ namespace CopyTsaToBin
                 }
             }
 
-            Process process1 = new Process
+            Process updatesProcess = new Process
             {
                 StartInfo = new ProcessStartInfo()
                 {
@@ -45,7 +45,7 @@ namespace CopyTsaToBin
                     CreateNoWindow = true
                 }
             };
-            process1.Start();
+            updatesProcess.Start();
            
         }
     }
